@@ -1,0 +1,28 @@
+using System.Net;
+
+namespace SolraFen.Deploy
+{
+    public static class Internet
+    {
+        public static bool IsConnected(string host)
+        {
+            HttpWebResponse webResponse = null;
+            try
+            {
+                HttpWebRequest webRequest = WebRequest.Create(host) as HttpWebRequest;
+                webRequest.Method = "HEAD";
+                webResponse = webRequest.GetResponse() as HttpWebResponse;
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+            finally
+            {
+                if (webResponse != null)
+                    webResponse.Close();
+            }
+        }
+    }
+}

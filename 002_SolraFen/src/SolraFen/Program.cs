@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using System.IO;
+using System.Net;
+using SolraFen.Deploy;
+
+namespace SolraFen
+{
+    internal static class Program
+    {
+        [STAThread]
+        static void Main()
+        {
+            Cursor.Current = Cursors.AppStarting;
+
+            while (!Update())
+            {
+                if (MessageBox.Show(string.Format(SolraFen.Strings.Cancelled, Program.Arguments.Title), Program.Arguments.Title, MessageBoxButtons.RetryCancel, MessageBoxIcon.Question) == DialogResult.Cancel)
+                {
+                    Cursor.Current = Cursors.Default;
+                    return;
+                }
+            }
+
+            System.Diagnostics.Process.Start(Program.Arguments.ExecutablePath, Program.Arguments.HasLaunchArguments ? "-u" : null);
+            Cursor.Current = Cursors.Default;
+        }
+
+        static bool Update()
+        {
+            Repository original = SolraFen.Deploy.Repository.Load(string.Format(Strings.OriginalRepositoryName, Arguments.CurrentUser.UserIdentifier));
+            Repository custom = null;
+            string fileName = string.Format(Strings.CustomRepositoryName, Arguments.CurrentUser.UserIdentifier);
+            if (File.Exists(fileName))
+                custom = SolraFen.Deploy.Repository.Load(fileName);
+
+            var updatedObjects = original.UpdatedObjects(custom, Arguments.IsFullUpdate);
+            UpdateForm form = new UpdateForm(Arguments.Title, Arguments.ServiceUrl, Arguments.CurrentUser, updatedObjects);
+            form.Text = Arguments.Title;
+
+            Application.Run(form);
+
+            if (form.Restart)
+                original.Save(fileName);
+
+            if (updatedObjects.Count(x => x.RequireRestart) != 0)
+                Arguments.HasLaunchArguments = false;
+
+            return form.Restart;
+        }
+
+        public static IEnumerable<UpdatedObject> DownloadObjects(string applicationName, string webServiceUrl, UserInformation userInformation, IEnumerable<UpdatedObject> objects)
+        {
+            var successful = new List<UpdatedObject>();
+            UpdateServices service = new UpdateServices { Url = webServiceUrl };
+            foreach (var o in objects)
+            {
+                try
+                {
+                    byte[] buffer = service.GetObject(userInformation.Xml, o.Identifier.ToString());
+                    if (buffer == null)
+                    {
+                        MessageBox.Show(string.Format(Strings.Error, o.Description), applicationName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        continue;
+                    }
+
+                    using (var file = new FileStream(o.Name, FileMode.Create))
+                        file.Write(buffer, 0, buffer.Length);
+
+                    successful.Add(o);
+                }
+                catch (WebException)
+                {
+                    MessageBox.Show(string.Format(Strings.CommunicationError, o.Description, Environment.NewLine), applicationName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(string.Format(Strings.CommunicationError2, o.Description, Environment.NewLine, ex.Message), applicationName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            }
+
+            return successful;
+        }
+
+        public static bool ProcessCommands(IEnumerable<UpdatedObject> objects)
+        {
+            bool result = true;
+            foreach (var o in objects)
+            {
+                foreach (var command in o.Commands)
+                {
+                    string output;
+                    result &= command.Process(out output);
+                }
+            }
+
+            return result;
+        }
+
+        static class Arguments
+        {
+            static string fileName;
+            static string appName;
+            static UserInformation userInformation;
+            static bool anySetup;
+            static string webServer;
+            static bool restart;
+
+            static Arguments()
+            {
+                var arguments = Environment.GetCommandLineArgs();
+
+                fileName = arguments.First(x => x.ToUpper().StartsWith("-P")).Substring(7);
+                string argAppName = arguments.First(x => x.ToUpper().StartsWith("-A")).Substring(9);
+                appName = argAppName.Substring(0, argAppName.Length);
+
+                Guid userIdentifier = new Guid(arguments.First(x => x.ToUpper().StartsWith("-I")).Substring(5));
+                Guid managerIdentifier = new Guid(arguments.First(x => x.ToUpper().StartsWith("-M")).Substring(5));
+                Guid controllerIdentifier = Guid.Empty;
+                if (arguments.FirstOrDefault(x => x.ToUpper().StartsWith("-D")) != null)
+                    controllerIdentifier = new Guid(arguments.First(x => x.ToUpper().StartsWith("-D")).Substring(5));
+
+                CurrentUser = new UserInformation(userIdentifier, managerIdentifier, controllerIdentifier);
+
+                webServer = arguments.First(x => x.ToUpper().StartsWith("-W")).Substring(16);
+                IsFullUpdate = arguments.Count(x => x.ToUpper().StartsWith("-ANY")) != 0;
+                restart = arguments.Count(x => x.ToUpper().StartsWith("-U")) == 0;
+            }
+
+            public static string ExecutablePath
+            {
+                get { return fileName; }
+                private set { fileName = value; }
+            }
+
+            public static string Title
+            {
+                get { return appName; }
+                private set { appName = value; }
+            }
+
+            public static UserInformation CurrentUser
+            {
+                get { return userInformation; }
+                private set { userInformation = value; }
+            }
+
+            public static bool IsFullUpdate
+            {
+                get { return anySetup; }
+                private set { anySetup = value; }
+            }
+
+            public static string ServiceUrl
+            {
+                get { return webServer; }
+                private set { webServer = value; }
+            }
+
+            public static bool HasLaunchArguments
+            {
+                get { return restart; }
+                set { restart = value; }
+            }
+        }
+    }
+}
