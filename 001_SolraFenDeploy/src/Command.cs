@@ -9,7 +9,7 @@ namespace SolraFen.Deploy
     {
         public Command(XElement element)
         {
-            SetCommandLine(element.Value.Trim().Replace(Environment.NewLine, " ").Replace(" ", string.Empty));
+            SetCommandLine(element.Value.Trim().Replace(Environment.NewLine, " "));
 
             // Description
             if (element.Attributes("Identifier").Count() != 0)

@@ -45,7 +45,7 @@ namespace SolraFen.Deploy
             using (WebResponse response = request.GetResponse())
             using (Stream responseStream = response.GetResponseStream())
             {
-                using (FileStream fileStream = new FileStream(destination, FileMode.Open, FileAccess.Write))
+                using (FileStream fileStream = new FileStream(destination, FileMode.Create, FileAccess.Write))
                 {
                     byte[] buffer = new byte[16384];
                     while (true)

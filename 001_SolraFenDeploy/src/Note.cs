@@ -8,7 +8,7 @@ namespace SolraFen.Deploy
         public Note(XElement element)
         {
             Date = DateTime.Parse(element.Attribute("Date").Value);
-            Value = element.Value.Replace(" ", string.Empty).Trim();
+            Value = element.Value.Trim();
         }
 
         public Note(DateTime date, string value)

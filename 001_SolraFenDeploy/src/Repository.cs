@@ -70,6 +70,20 @@ namespace SolraFen.Deploy
     }
 
     public List<UpdatedObject> Objects { get { return objects; } private set { objects = value; } }
+
+    /// <summary>
+    /// The SolraFen.Deploy root, whose children are the Object elements.
+    /// </summary>
+    XElement Node { get { return Element("SolraFen.Deploy"); } }
+
+    /// <summary>
+    /// Each [attribute, value] pair must be carried by one of the installed Object elements; in
+    /// privateMode (a full update) the dependency passes whatever is installed.
+    /// </summary>
+    static bool DependencySatisfied(IEnumerable<string[]> dependency, IEnumerable<XElement> installed, bool privateMode)
+    {
+      return privateMode || dependency.All(pair => installed.Any(o => (string)o.Attribute(pair[0]) == pair[1]));
+    }
   }
 
 }

@@ -55,7 +55,9 @@ public sealed class UpdateForm : Form
             notifyIcon.ShowBalloonTip(2000);
             if (!Program.ProcessCommands(objects))
             {
+                notifyIcon.Visible = false;
                 restart = false;
+                Close();
                 return;
             }
         }
