@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Threading;
 using System.Xml.Linq;
 using SolraFen.Deploy;
 using Xunit;
@@ -53,9 +51,7 @@ namespace SolraFen.Tests
 
             Assert.True(PlatformApi.ShellExecuteEx(ref info));
             Assert.NotEqual(IntPtr.Zero, info.hProcess);
-            for (int i = 0; i < 100 && !File.Exists(Path.Combine(folder, "started file")); i++)
-                Thread.Sleep(100);
-            Assert.True(File.Exists(Path.Combine(folder, "started file")));
+            Assert.True(Stubs.WaitForFile(Path.Combine(folder, "started file")));
         }
     }
 }

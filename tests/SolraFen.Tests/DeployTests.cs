@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using System.Xml.Linq;
@@ -25,11 +24,7 @@ namespace SolraFen.Tests
             Process.Start("chown", "ftp \"" + Path.Combine(root, "upload") + "\"").WaitForExit();
             Process.Start("chmod", "555 \"" + root + "\"").WaitForExit();
 
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-
+            int port = Stubs.FreePort();
             server = Stubs.Start("vsftpd", string.Format("\"{0}\" -olisten_port={1} -oanon_root={2} -osecure_chroot_dir={2}", Path.Combine(Stubs.Folder, "vsftpd.conf"), port, root));
             Url = string.Format("ftp://127.0.0.1:{0}/upload/", port);
             for (int i = 0; ; i++)

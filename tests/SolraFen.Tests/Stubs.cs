@@ -1,7 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using SolraFen.Deploy;
 using Xunit;
 
@@ -33,6 +36,22 @@ namespace SolraFen.Tests
         public static Process Start(string fileName, string arguments)
         {
             return Process.Start(new ProcessStartInfo(fileName, arguments) { UseShellExecute = false, RedirectStandardOutput = true });
+        }
+
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        public static bool WaitForFile(string path)
+        {
+            for (int i = 0; i < 100 && !File.Exists(path); i++)
+                Thread.Sleep(100);
+            return File.Exists(path);
         }
 
         public static string NewFolder()

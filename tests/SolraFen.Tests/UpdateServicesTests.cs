@@ -48,13 +48,8 @@ namespace SolraFen.Tests
         [Fact]
         public void IsConnectedOnlyWhereAServerAnswers()
         {
-            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            listener.Start();
-            int closedPort = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-
             Assert.True(Internet.IsConnected(stubs.Url));
-            Assert.False(Internet.IsConnected("http://127.0.0.1:" + closedPort + "/"));
+            Assert.False(Internet.IsConnected("http://127.0.0.1:" + Stubs.FreePort() + "/"));
         }
     }
 }

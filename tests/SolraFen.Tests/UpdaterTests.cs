@@ -49,8 +49,7 @@ namespace SolraFen.Tests
                 Assert.Equal(File.ReadAllBytes(Path.Combine(Stubs.Folder, "data", name)), File.ReadAllBytes(WorkingFile(name)));
             Assert.Equal("core files 1.0\n", File.ReadAllText(WorkingFile("core.installed")));
             Assert.True(File.Exists(WorkingFile(UserIdentifier + ".Current.xml")));
-            for (int i = 0; i < 100 && !File.Exists(WorkingFile("started.txt")); i++)
-                Thread.Sleep(100);
+            Assert.True(Stubs.WaitForFile(WorkingFile("started.txt")));
             Assert.Equal("-u\n", File.ReadAllText(WorkingFile("started.txt")));
         }
 
