@@ -41,16 +41,18 @@ namespace SolraFen.Deploy
             try
             {
                 var COMSPEC = Environment.GetEnvironmentVariable("COMSPEC");
-                Process p = new Process();
-                p.StartInfo.FileName = COMSPEC;
-                p.StartInfo.Arguments = "/c " + this.CommandLine;
-                p.StartInfo.CreateNoWindow = true;
-                p.StartInfo.UseShellExecute = false;
-                p.StartInfo.RedirectStandardOutput = true;
-                p.Start();
-                output = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                return NormalExitCode.HasValue ? p.ExitCode == this.NormalExitCode.Value : true;
+                using (Process p = new Process())
+                {
+                    p.StartInfo.FileName = COMSPEC;
+                    p.StartInfo.Arguments = "/c " + this.CommandLine;
+                    p.StartInfo.CreateNoWindow = true;
+                    p.StartInfo.UseShellExecute = false;
+                    p.StartInfo.RedirectStandardOutput = true;
+                    p.Start();
+                    output = p.StandardOutput.ReadToEnd();
+                    p.WaitForExit();
+                    return NormalExitCode.HasValue ? p.ExitCode == this.NormalExitCode.Value : true;
+                }
             }
             catch
             {

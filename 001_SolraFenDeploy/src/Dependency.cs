@@ -30,7 +30,7 @@ namespace SolraFen.Deploy
             // Update
             foreach (Object entry in this.Objects)
             {
-                var source = from element in objects.Elements("Object") where element.Attribute("Identifier") != null && element.Attribute("Identifier").Value == entry.Identifier.ToString() select element;
+                var source = from element in objects.Elements("Object") where element.Attribute("Id") != null && element.Attribute("Id").Value == entry.Identifier.ToString() select element;
                 if (source.Count() != 0)
                 {
                     XElement element = source.First();

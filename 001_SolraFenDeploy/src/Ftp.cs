@@ -92,7 +92,7 @@ namespace SolraFen.Deploy
                     request.KeepAlive = false;
                     request.UseBinary = true;
                     request.UsePassive = false;
-                    request.GetResponse();
+                    request.GetResponse().Close();
                 }
                 catch
                 {

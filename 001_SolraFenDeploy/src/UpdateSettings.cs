@@ -23,15 +23,14 @@ namespace SolraFen.Deploy
     public String Repository { get { return repository; } private set { this.repository = value; } }
 
     /// <summary>
-    /// The source and destination prefixes are checked independently and case-sensitively. An ftp
-    /// source is fetched first, then the destination prefix picks FTP or a UNC share.
+    /// The prefixes are checked case-sensitively. An ftp source is fetched straight to the
+    /// destination; otherwise the destination prefix picks FTP or a UNC share.
     /// </summary>
     public void Copy(String source, String destination)
     {
       if (source.StartsWith("ftp://")) {
         Ftp.Get(source, destination);
-      }
-      if (destination.StartsWith("ftp://")) {
+      } else if (destination.StartsWith("ftp://")) {
         Ftp.Copy(source, destination);
       } else if (destination.StartsWith("\\\\")) {
         Smb.Copy(source, destination);

@@ -53,7 +53,7 @@ public sealed class UpdateForm : Form
         {
             Text = Strings.Running;
             notifyIcon.ShowBalloonTip(2000);
-            if (!Program.ProcessCommands(objects))
+            if (!Program.ProcessCommands(successfulObjects))
             {
                 notifyIcon.Visible = false;
                 restart = false;
@@ -65,5 +65,12 @@ public sealed class UpdateForm : Form
         notifyIcon.Visible = false;
         restart = successfulObjects.Count() == objects.Count();
         Close();
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing)
+            notifyIcon.Dispose();
+        base.Dispose(disposing);
     }
 }

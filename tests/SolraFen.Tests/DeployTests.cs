@@ -70,8 +70,10 @@ namespace SolraFen.Tests
             Settings.Copy(source, remote);
             Assert.Equal(14, Settings.GetFileLength(remote));
             Settings.Copy(remote, downloaded);
+            Settings.Copy(remote, @"\\" + folder.TrimStart('/').Replace('/', '\\') + @"\share.txt");
 
             Assert.Equal("core files 1.0", File.ReadAllText(downloaded));
+            Assert.Equal("core files 1.0", File.ReadAllText(Path.Combine(folder, "share.txt")));
             Assert.Equal(-1, Settings.GetFileLength(ftp.Url + "missing.txt"));
         }
 
@@ -95,8 +97,8 @@ namespace SolraFen.Tests
             string path = NewFile("dependency.xml", string.Format(
                 "<Deployment><Dependency Identifier='Plug-in' Id='{0}' /><Objects><Object Id='{1}' /></Objects></Deployment>", Guid.NewGuid(), core));
             var catalogue = XElement.Parse(string.Format(
-                "<Objects><Object Identifier='{0}' Version='1.2.0.0' RequireRestart='true' Name='core.txt'><Download>core/1.2/core.txt</Download></Object>" +
-                "<Object Identifier='{1}' Version='2.0.0.0' RequireRestart='false' Name='other.txt'><Download /></Object></Objects>", core, Guid.NewGuid()));
+                "<Objects><Object Id='{0}' Identifier='Core' Version='1.2.0.0' RequireRestart='true' Name='core.txt'><Download>core/1.2/core.txt</Download></Object>" +
+                "<Object Id='{1}' Identifier='Other' Version='2.0.0.0' RequireRestart='false' Name='other.txt'><Download /></Object></Objects>", core, Guid.NewGuid()));
 
             var objects = new Dependency(Settings, path).Process(catalogue).Root.Elements().ToArray();
 

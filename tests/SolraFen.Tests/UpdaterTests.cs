@@ -14,6 +14,7 @@ namespace SolraFen.Tests
     public class UpdaterTests
     {
         const string UserIdentifier = "2f0d7a3c-58b4-4e21-9a6f-0c1d2e3f4a5b";
+        const string CoreIdentifier = "6f1c2d3e-4a5b-4c6d-8e7f-901a2b3c4d5e";
         readonly Stubs stubs;
         readonly string folder = Stubs.NewFolder();
 
@@ -27,9 +28,10 @@ namespace SolraFen.Tests
             return Path.Combine(folder, name);
         }
 
-        Process StartUpdater(string command)
+        Process StartUpdater(string command, string coreIdentifier = CoreIdentifier)
         {
-            File.WriteAllText(WorkingFile(UserIdentifier + ".xml"), File.ReadAllText(Path.Combine(Stubs.Folder, "data", "repository.xml")).Replace("cp core.txt core.installed", command));
+            File.WriteAllText(WorkingFile(UserIdentifier + ".xml"), File.ReadAllText(Path.Combine(Stubs.Folder, "data", "repository.xml"))
+                .Replace("cp core.txt core.installed", command).Replace("Id=\"" + CoreIdentifier, "Id=\"" + coreIdentifier));
             File.WriteAllText(WorkingFile("application"), "#!/bin/sh\necho \"$@\" > started.txt\n");
             Process.Start("chmod", "+x \"" + WorkingFile("application") + "\"").WaitForExit();
 
@@ -67,6 +69,19 @@ namespace SolraFen.Tests
             Assert.Equal(2, File.ReadAllLines(WorkingFile("runs.txt")).Length);
             Assert.False(File.Exists(WorkingFile(UserIdentifier + ".Current.xml")));
             Assert.False(File.Exists(WorkingFile("started.txt")));
+        }
+
+        [Fact]
+        public void AnObjectThatFailsToDownloadRunsNoCommand()
+        {
+            var updater = StartUpdater("echo run >> runs.txt", Guid.NewGuid().ToString());
+
+            Click(WaitForButton("OK", null));
+            Click(WaitForButton("Cancel", null));
+
+            Assert.True(updater.WaitForExit(60000));
+            Assert.True(File.Exists(WorkingFile("plugin.txt")));
+            Assert.False(File.Exists(WorkingFile("runs.txt")));
         }
 
         static string Xdotool(string arguments)
