@@ -60,6 +60,14 @@ namespace SolraFen.Tests
             return path;
         }
 
+        /// <summary>
+        /// The \\server\share form of a path in the folder, which MONO_IOMAP=all maps back to it.
+        /// </summary>
+        string SharePath(string name)
+        {
+            return @"\\" + folder.TrimStart('/').Replace('/', '\\') + @"\" + name;
+        }
+
         [Fact]
         public void AnUploadIntoNewFoldersIsSizedAndDownloadedAgain()
         {
@@ -70,7 +78,7 @@ namespace SolraFen.Tests
             Settings.Copy(source, remote);
             Assert.Equal(14, Settings.GetFileLength(remote));
             Settings.Copy(remote, downloaded);
-            Settings.Copy(remote, @"\\" + folder.TrimStart('/').Replace('/', '\\') + @"\share.txt");
+            Settings.Copy(remote, SharePath("share.txt"));
 
             Assert.Equal("core files 1.0", File.ReadAllText(downloaded));
             Assert.Equal("core files 1.0", File.ReadAllText(Path.Combine(folder, "share.txt")));
@@ -81,7 +89,7 @@ namespace SolraFen.Tests
         public void ACopyToAShareDoesNotOverwrite()
         {
             string source = NewFile("core.txt", "core files 1.0");
-            string share = @"\\" + folder.TrimStart('/').Replace('/', '\\') + @"\share.txt";
+            string share = SharePath("share.txt");
 
             Settings.Copy(source, share);
 
