@@ -101,68 +101,67 @@ namespace SolraFen
 
         static class Arguments
         {
-            static string fileName;
-            static string appName;
-            static UserInformation userInformation;
-            static bool anySetup;
-            static string webServer;
-            static bool restart;
+            static string executablePath;
+            static string title;
+            static UserInformation currentUser;
+            static bool isFullUpdate;
+            static string serviceUrl;
+            static bool hasLaunchArguments;
 
             static Arguments()
             {
                 var arguments = Environment.GetCommandLineArgs();
 
-                fileName = arguments.First(x => x.ToUpper().StartsWith("-P")).Substring(7);
-                string argAppName = arguments.First(x => x.ToUpper().StartsWith("-A")).Substring(9);
-                appName = argAppName.Substring(0, argAppName.Length);
+                executablePath = arguments.First(x => x.ToUpper().StartsWith("-P")).Substring(7);
+                title = arguments.First(x => x.ToUpper().StartsWith("-A")).Substring(9);
 
-                Guid userIdentifier = new Guid(arguments.First(x => x.ToUpper().StartsWith("-I")).Substring(5));
-                Guid managerIdentifier = new Guid(arguments.First(x => x.ToUpper().StartsWith("-M")).Substring(5));
-                Guid controllerIdentifier = Guid.Empty;
+                Guid serviceIdentifier = new Guid(arguments.First(x => x.ToUpper().StartsWith("-I")).Substring(5));
+                Guid userIdentifier = new Guid(arguments.First(x => x.ToUpper().StartsWith("-M")).Substring(5));
+                Guid groupIdentifier = Guid.Empty;
                 if (arguments.FirstOrDefault(x => x.ToUpper().StartsWith("-D")) != null)
-                    controllerIdentifier = new Guid(arguments.First(x => x.ToUpper().StartsWith("-D")).Substring(5));
+                    groupIdentifier = new Guid(arguments.First(x => x.ToUpper().StartsWith("-D")).Substring(5));
 
-                CurrentUser = new UserInformation(userIdentifier, managerIdentifier, controllerIdentifier);
+                CurrentUser = new UserInformation(serviceIdentifier, userIdentifier, groupIdentifier);
 
-                webServer = arguments.First(x => x.ToUpper().StartsWith("-W")).Substring(16);
+                serviceUrl = arguments.First(x => x.ToUpper().StartsWith("-W")).Substring(16);
                 IsFullUpdate = arguments.Count(x => x.ToUpper().StartsWith("-ANY")) != 0;
-                restart = arguments.Count(x => x.ToUpper().StartsWith("-U")) == 0;
+                hasLaunchArguments = arguments.Count(x => x.ToUpper().StartsWith("-U")) == 0;
             }
 
             public static string ExecutablePath
             {
-                get { return fileName; }
-                private set { fileName = value; }
+                get { return executablePath; }
+                private set { executablePath = value; }
             }
 
             public static string Title
             {
-                get { return appName; }
-                private set { appName = value; }
+                get { return title; }
+                private set { title = value; }
             }
 
             public static UserInformation CurrentUser
             {
-                get { return userInformation; }
-                private set { userInformation = value; }
+                get { return currentUser; }
+                private set { currentUser = value; }
             }
 
             public static bool IsFullUpdate
             {
-                get { return anySetup; }
-                private set { anySetup = value; }
+                get { return isFullUpdate; }
+                private set { isFullUpdate = value; }
             }
 
             public static string ServiceUrl
             {
-                get { return webServer; }
-                private set { webServer = value; }
+                get { return serviceUrl; }
+                private set { serviceUrl = value; }
             }
 
             public static bool HasLaunchArguments
             {
-                get { return restart; }
-                set { restart = value; }
+                get { return hasLaunchArguments; }
+                set { hasLaunchArguments = value; }
             }
         }
     }
