@@ -17,7 +17,7 @@ namespace SolraFen.Deploy
 
             // Normal exit code
             if (element.Attributes("NormalExitCode").Count() != 0)
-                SetNormalExitCode(new int?(int.Parse(element.Attribute("NormalExitCode").Value)));
+                SetNormalExitCode(int.Parse(element.Attribute("NormalExitCode").Value));
         }
 
         public Command(string description, Nullable<int> normalExitCode, string commandLine)
@@ -40,10 +40,9 @@ namespace SolraFen.Deploy
 
             try
             {
-                var COMSPEC = Environment.GetEnvironmentVariable("COMSPEC");
                 using (Process p = new Process())
                 {
-                    p.StartInfo.FileName = COMSPEC;
+                    p.StartInfo.FileName = Environment.GetEnvironmentVariable("COMSPEC");
                     p.StartInfo.Arguments = "/c " + this.CommandLine;
                     p.StartInfo.CreateNoWindow = true;
                     p.StartInfo.UseShellExecute = false;

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Xml.Linq;
 using System.Linq;
 
@@ -12,7 +11,7 @@ namespace SolraFen.Deploy
             var element = XElement.Load(path);
             SetDescription(element.Element("Dependency").Attribute("Identifier").Value);
             SetIdentifier(new Guid(element.Element("Dependency").Attribute("Id").Value));
-            SetObjects((new List<Object>(from objects in element.Elements("Objects").Elements() select new Object(objects))).ToArray());
+            SetObjects((from o in element.Elements("Objects").Elements() select new Object(o)).ToArray());
         }
 
         public Guid Identifier { get; private set; }

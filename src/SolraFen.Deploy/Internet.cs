@@ -4,12 +4,12 @@ namespace SolraFen.Deploy
 {
     public static class Internet
     {
-        public static bool IsConnected(string host)
+        public static bool IsConnected(string url)
         {
             HttpWebResponse webResponse = null;
             try
             {
-                HttpWebRequest webRequest = WebRequest.Create(host) as HttpWebRequest;
+                HttpWebRequest webRequest = WebRequest.Create(url) as HttpWebRequest;
                 webRequest.Method = "HEAD";
                 webResponse = webRequest.GetResponse() as HttpWebResponse;
                 return true;

@@ -21,8 +21,7 @@ namespace SolraFen.Deploy
         from e2 in Element("SolraFen.Deploy").Elements("Object")
         select new UpdatedObject(e2)
       );
-
-      }
+    }
 
     /// <summary>
     /// With no current repository, every object is returned. Otherwise an object is kept if it has

@@ -17,7 +17,7 @@ namespace SolraFen
 
             while (!Update())
             {
-                if (MessageBox.Show(string.Format(SolraFen.Strings.Cancelled, Program.Arguments.Title), Program.Arguments.Title, MessageBoxButtons.RetryCancel, MessageBoxIcon.Question) == DialogResult.Cancel)
+                if (MessageBox.Show(string.Format(Strings.Cancelled, Program.Arguments.Title), Program.Arguments.Title, MessageBoxButtons.RetryCancel, MessageBoxIcon.Question) == DialogResult.Cancel)
                 {
                     Cursor.Current = Cursors.Default;
                     return;
@@ -30,11 +30,11 @@ namespace SolraFen
 
         static bool Update()
         {
-            Repository original = SolraFen.Deploy.Repository.Load(string.Format(Strings.OriginalRepositoryName, Arguments.CurrentUser.UserIdentifier));
+            Repository original = Repository.Load(string.Format(Strings.OriginalRepositoryName, Arguments.CurrentUser.UserIdentifier));
             Repository custom = null;
             string fileName = string.Format(Strings.CustomRepositoryName, Arguments.CurrentUser.UserIdentifier);
             if (File.Exists(fileName))
-                custom = SolraFen.Deploy.Repository.Load(fileName);
+                custom = Repository.Load(fileName);
 
             var updatedObjects = original.UpdatedObjects(custom, Arguments.IsFullUpdate);
             UpdateForm form = new UpdateForm(Arguments.Title, Arguments.ServiceUrl, Arguments.CurrentUser, updatedObjects);

@@ -18,8 +18,7 @@ namespace SolraFen
         {
             if (appIcon == null)
             {
-                string IconName = @"#MIDANOIcon";
-                appIcon = new Icon(executingAssembly.GetManifestResourceStream(IconName));
+                appIcon = new Icon(executingAssembly.GetManifestResourceStream("#MIDANOIcon"));
             }
 
             return appIcon;
